@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+#region Variables
+/// <summary>
+/// Way the volume goes
+/// </summary>
+public enum VolumeType
+{
+    /// <summary>
+    /// Volume stays the same.
+    /// </summary>
+    constant,
+    /// <summary>
+    /// Volume follows a curve.
+    /// </summary>
+    curve
+}
+#endregion

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Weapon : MonoBehaviour
+{
+  /// <summary>
+  /// Damage value carried by this object.
+  /// </summary>
+  public int damage;
+}
