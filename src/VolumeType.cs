@@ -10,7 +10,7 @@ public enum VolumeType
     /// <summary>
     /// Volume stays the same.
     /// </summary>
-    constant,
+    Constant,
     /// <summary>
     /// Volume follows a curve.
     /// </summary>
