@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 [DisallowMultipleComponent]
@@ -230,6 +231,18 @@ public class Player2DJump : MonoBehaviour
         else
         {
             jumpBtn = false;
+        }
+    }
+
+    /// <summary>
+    /// Allows the second jump once timetoActivetheSecondJump has passed, if the player is still in the air.
+    /// </summary>
+    IEnumerator ActivateSecondJump()
+    {
+        yield return new WaitForSeconds(timetoActivetheSecondJump);
+        if (jump)
+        {
+            secondJump = true;
         }
     }
 }
