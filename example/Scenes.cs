@@ -65,7 +65,7 @@ public static class Scenes
             GameObject body = Make("Body", ghostObject.transform, 0, 0);
             for (int j = 0; j < 4; j++)
             {
-                Make("Sprite " + j, body.transform, 0, 0).AddComponent<SpriteRenderer>();
+                Make("Sprite " + j, body.transform, 0, 0).AddComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
             }
         }
         for (int i = 0; i < 3; i++)
@@ -156,10 +156,11 @@ public static class Scenes
         levelCamera.bushes = Make("Bushes", null, 0, 0).transform;
         levelCamera.houses = Make("Houses", null, 0, 0).transform;
         levelCamera.buildParticlesPrefab = buildParticles;
+        float[] bushHeights = { 0, 1.5f, 4, 7 }, houseHeights = { 1, 3.5f, 6, 9 };
         for (int i = 0; i < 4; i++)
         {
-            Make("Bush " + i, levelCamera.bushes, i % 2 == 0 ? -4 : 4, 2.5f * i).SetActive(false);
-            Make("House " + i, levelCamera.houses, i % 2 == 0 ? 5 : -5, 3 + 2 * i).SetActive(false);
+            Make("Bush " + i, levelCamera.bushes, i % 2 == 0 ? -4 : 4, bushHeights[i]).SetActive(false);
+            Make("House " + i, levelCamera.houses, i % 2 == 0 ? 5 : -5, houseHeights[i]).SetActive(false);
         }
 
         GameObject audio = new GameObject("Level Audio");

@@ -272,7 +272,7 @@ namespace UnityEngine
                 Debug.LogException(e);
                 done = true;
             }
-            resumeFrame = Engine.frame + 1;
+            resumeFrame = Engine.inFrame ? Engine.frame + 1 : Engine.frame;
             resumeTime = routine.Current is WaitForSeconds wait ? Time.time + wait.seconds : 0;
         }
     }
