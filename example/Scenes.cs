@@ -30,11 +30,11 @@ public static class Scenes
 
     static void Tree()
     {
-        GameObject waterParticles = Effect("Water Particles", 0.5f);
-        GameObject deathParticles = Effect("Death Particles", 1);
+        GameObject waterParticles = Effect("Water Particles", 0.4f);
+        GameObject deathParticles = Effect("Death Particles", 0.9f);
         deathParticles.AddComponent<CFX_AutoRotate>().rotation = new Vector3(0, 0, 90);
-        GameObject explosion = Effect("Explosion", 1);
-        GameObject buildParticles = Effect("Build Particles", 1.5f);
+        GameObject explosion = Effect("Explosion", 0.9f);
+        GameObject buildParticles = Effect("Build Particles", 1.4f);
         GameObject fireBall = new GameObject("Fire Ball");
         fireBall.AddComponent<Rigidbody2D>().gravityScale = 0;
         Box(fireBall, 0.5f, 0.5f, true);

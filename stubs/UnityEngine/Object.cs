@@ -189,7 +189,6 @@ namespace UnityEngine
 
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
         public T GetComponent<T>()
         {
@@ -248,7 +247,7 @@ namespace UnityEngine
         readonly MonoBehaviour owner;
         readonly IEnumerator routine;
         int resumeFrame;
-        float resumeTime;
+        double resumeTime;
         internal bool done;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
@@ -259,7 +258,7 @@ namespace UnityEngine
 
         internal bool Alive { get { return !done && owner.gameObject.activeInHierarchy; } }
 
-        internal bool Due { get { return Engine.frame >= resumeFrame && Time.time + 1e-5f >= resumeTime; } }
+        internal bool Due { get { return Engine.frame >= resumeFrame && Engine.now + 1e-6 >= resumeTime; } }
 
         internal void Step()
         {
@@ -273,7 +272,7 @@ namespace UnityEngine
                 done = true;
             }
             resumeFrame = Engine.inFrame ? Engine.frame + 1 : Engine.frame;
-            resumeTime = routine.Current is WaitForSeconds wait ? Time.time + wait.seconds : 0;
+            resumeTime = routine.Current is WaitForSeconds wait ? Engine.now + wait.seconds : 0;
         }
     }
 

@@ -80,7 +80,7 @@ namespace UnityEngine
                     }
                 }
             }
-            HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
+            List<(Collider2D, Collider2D)> now = new List<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
             {
                 for (int j = i + 1; j < colliders.Count; j++)
@@ -105,7 +105,7 @@ namespace UnityEngine
                     }
                 }
             }
-            touching = now;
+            touching = new HashSet<(Collider2D, Collider2D)>(now);
         }
 
         /// <summary>The nearest collider on the mask's layers that the ray meets within distance.</summary>
