@@ -41,10 +41,10 @@ namespace UnityEngine
             {
                 if (!(component is Transform))
                 {
-                    Component field = (Component)component.MemberwiseClone();
-                    field.gameObject = copy;
-                    field.awoken = field.enabled = field.started = false;
-                    copy.components.Add(field);
+                    Component copied = (Component)component.MemberwiseClone();
+                    copied.gameObject = copy;
+                    copied.awoken = copied.enabled = copied.started = false;
+                    copy.components.Add(copied);
                 }
             }
             foreach (Transform child in original.transform.children)
