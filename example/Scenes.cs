@@ -128,7 +128,7 @@ public static class Scenes
         shoot.aim = aim.transform;
         shoot.bulletPower = 1;
         Serialized(shoot, "bulletPrefabs", bullets.transform);
-        Serialized(shoot, "bulletForce", 600f);
+        Serialized(shoot, "bulletForce", 12f);
 
         GameObject win = Make("Win Canvas", null, 0, 0);
         win.SetActive(false);

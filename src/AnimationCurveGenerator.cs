@@ -47,10 +47,9 @@ public static class AnimationCurveGenerator
                     animationCurve = new AnimationCurve();
                     for(float i = 0f; i <= 1f; i += 0.01f)
                     {
-                        // Mathf.Sin takes radians. The argument is i*360, and the result is scaled
-                        // by 57.295776, which equals Mathf.Rad2Deg. The same applies to Cos and
-                        // Tan below.
-                        animationCurve.AddKey(i, Mathf.Sin(i*360)*57.295776f);
+                        // Mathf.Sin takes radians, so i*360 degrees is turned into radians: one
+                        // period over 0..1. The same applies to Cos and Tan below.
+                        animationCurve.AddKey(i, Mathf.Sin(i*360*Mathf.Deg2Rad));
                     }
                 }
                 break;
@@ -59,7 +58,7 @@ public static class AnimationCurveGenerator
                     animationCurve = new AnimationCurve();
                     for(float i = 0f; i <= 1f; i += 0.01f)
                     {
-                        animationCurve.AddKey(i, Mathf.Cos(i*360)*57.295776f);
+                        animationCurve.AddKey(i, Mathf.Cos(i*360*Mathf.Deg2Rad));
                     }
                 }
                 break;
@@ -68,7 +67,7 @@ public static class AnimationCurveGenerator
                     animationCurve = new AnimationCurve();
                     for(float i = 0f; i <= 1f; i += 0.01f)
                     {
-                        animationCurve.AddKey(i, Mathf.Tan(i*360)*57.295776f);
+                        animationCurve.AddKey(i, Mathf.Tan(i*360*Mathf.Deg2Rad));
                     }
                 }
                 break;

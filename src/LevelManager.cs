@@ -139,7 +139,7 @@ public class LevelManager : MonoBehaviour
                     tree.material.SetFloat("_Range", curve.Evaluate(size));
                     // The world rises in step with growth: at size 0.5 it sits halfway to the top
                     // of the tree's collider.
-                    world.position = (new Vector2(world.position.x, tree.transform.position.y + (tree.gameObject.GetComponent<Collider2D>().bounds.extents.y))) * size;
+                    world.position = new Vector3(world.position.x, (tree.transform.position.y + (tree.gameObject.GetComponent<Collider2D>().bounds.extents.y)) * size, world.position.z);
                     // Stage thresholds are (1 + source) / 5: 0.2 when source is 0, 0.4 when it is
                     // 1, and so on.
                     if (size > (1 + source) / 5)
@@ -158,7 +158,7 @@ public class LevelManager : MonoBehaviour
                     // Past size 1 the tree is shown whole, the win screen comes up and the
                     // coroutine ends.
                     tree.material.SetFloat("_Range", 1);
-                    world.position = new Vector2(world.position.x, tree.transform.position.y + (tree.gameObject.GetComponent<Collider2D>().bounds.extents.y));
+                    world.position = new Vector3(world.position.x, tree.transform.position.y + (tree.gameObject.GetComponent<Collider2D>().bounds.extents.y), world.position.z);
                     alien.SetActive(true);
                     win.SetActive(true);
                     yield break;
@@ -228,10 +228,11 @@ public class LevelManager : MonoBehaviour
         while (enemies > 0)
         {
             int indexEnemies = Random.Range(0, this.enemies.childCount);
-            // Spins until it finds an inactive child; if every pooled enemy is active, this loop
-            // never ends and the frame freezes.
+            // Tries again each frame until it finds an inactive child, so a wave waits while every
+            // pooled enemy is active.
             while (this.enemies.GetChild(indexEnemies).gameObject.activeSelf)
             {
+                yield return null;
                 indexEnemies = Random.Range(0, this.enemies.childCount);
             }
             // The death callback is counted only for wave enemies, so aliveEnemies reaches 0 once

@@ -64,13 +64,11 @@ public class PlayerShoot : MonoBehaviour
                 Rigidbody2D a = bulletPrefabs.GetChild(i).GetComponent<Rigidbody2D>();
                 if (LevelManager.levelManagerClass.wilfrido.gameObject.transform.GetChild(0).localScale.x > 0)
                 {
-                    // Velocity is scaled by Time.deltaTime, so bullet speed changes with frame
-                    // rate.
-                    a.velocity = -Vector2.right * bulletForce * Time.deltaTime;
+                    a.velocity = -Vector2.right * bulletForce;
                 }
                 else
                 {
-                    a.velocity = Vector2.right * bulletForce * Time.deltaTime;
+                    a.velocity = Vector2.right * bulletForce;
                 }
                     
 

@@ -108,6 +108,10 @@ public class Wich : Enemy
             fireBall.transform.localScale = Vector3.one;
         }
         catch(System.Exception){}
+        if(fireBall == null)
+        {
+            yield break;
+        }
         fireBall.GetComponent<Rigidbody2D>().gravityScale = 1f;
         // Solves projectile motion for a 2 s flight with g = 9.81, using vx = dx/2 and vy = (dy +
         // 0.5·g·4)/2. A target 4 units right and level gives (2, 9.81).

@@ -119,7 +119,7 @@ public class HeroTests
         Program.Run("fire");
         GameObject bullet = Assert.Single(GameObject.FindGameObjectsWithTag("Bullet"));
         Assert.Equal(shoot.aim.position.x, bullet.transform.position.x);
-        Assert.True(bullet.GetComponent<Rigidbody2D>().velocity.x < 0);
+        Assert.Equal(-12, bullet.GetComponent<Rigidbody2D>().velocity.x);
         Assert.True(shoot.aim.GetChild(0).GetComponent<Animator>().GetBool("Shoot"));
         Assert.True(LevelAudioManager.levelAudioManagerClass.sfxAudioSources[0].gameObject.activeSelf);
         Program.Run("fire");

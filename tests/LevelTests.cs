@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -62,6 +64,21 @@ public class LevelTests
             // A wave enemy's death callback is cleared when it dies.
             Assert.Null(TestScene.Enemy(i).GetComponent<Enemy>().death);
         }
+    }
+
+    [Fact]
+    public void Job3_AWaveWaitsForAFreeEnemyWhileThePoolIsOut()
+    {
+        TestScene.Load("Tree");
+        TestScene.Level.treeLife = 1000;
+        TestScene.RemoveWiches();
+        for (int i = 1; i < TestScene.Level.enemies.childCount; i++)
+        {
+            UnityEngine.Object.Destroy(TestScene.Enemy(i));
+        }
+        // One ghost for a wave of three or more; a frame that never ends fails on the timeout.
+        Task run = Task.Run(() => TestScene.Until(() => TestScene.Range > 0.21f, 5000));
+        Assert.True(run.Wait(TimeSpan.FromSeconds(60)), "the wave froze the frame");
     }
 
     [Fact]
