@@ -7,11 +7,10 @@ public class LoadingManager : MonoBehaviour
 {
     private void Start()
     {
-        // Inner call is the parameterless method below; outer starts it as a coroutine.
-        StartCoroutine(StartCoroutine());
+        StartCoroutine(LoadSceneCoroutine());
     }
 
-    private IEnumerator StartCoroutine()
+    private IEnumerator LoadSceneCoroutine()
     {
         AsyncOperation async = SceneManager.LoadSceneAsync(SceneName.sceneName);
         // Checks once per frame until loading completes.
