@@ -21,9 +21,9 @@ public class Player : MonoBehaviour
     {
         // Casts upward from just above the feet; anything on the layer overhead makes the collider
         // a trigger so the hero can jump up through it.
-        Vector2 a = new Vector2(transform.position.x, transform.position.y - GetComponent<Collider2D>().bounds.extents.y + .2f);
-        Debug.DrawRay(a, Vector2.up * GetComponent<Collider2D>().bounds.extents.y * 2, Color.red);
-        RaycastHit2D rayUp = Physics2D.Raycast(a, Vector2.up, GetComponent<Collider2D>().bounds.extents.y * 2, layer);
+        Vector2 origin = new Vector2(transform.position.x, transform.position.y - GetComponent<Collider2D>().bounds.extents.y + .2f);
+        Debug.DrawRay(origin, Vector2.up * GetComponent<Collider2D>().bounds.extents.y * 2, Color.red);
+        RaycastHit2D rayUp = Physics2D.Raycast(origin, Vector2.up, GetComponent<Collider2D>().bounds.extents.y * 2, layer);
         if (rayUp.collider != null)
         {
             GetComponent<Collider2D>().isTrigger = true;

@@ -61,14 +61,14 @@ public class PlayerShoot : MonoBehaviour
                 bulletPrefabs.GetChild(i).gameObject.GetComponent<Bullet>().power = bulletPower;
                 bulletPrefabs.GetChild(i).gameObject.GetComponent<Bullet>().timer = 0;
                 bulletPrefabs.GetChild(i).gameObject.SetActive(true);
-                Rigidbody2D a = bulletPrefabs.GetChild(i).GetComponent<Rigidbody2D>();
+                Rigidbody2D rb = bulletPrefabs.GetChild(i).GetComponent<Rigidbody2D>();
                 if (LevelManager.levelManagerClass.wilfrido.gameObject.transform.GetChild(0).localScale.x > 0)
                 {
-                    a.velocity = -Vector2.right * bulletForce;
+                    rb.velocity = -Vector2.right * bulletForce;
                 }
                 else
                 {
-                    a.velocity = Vector2.right * bulletForce;
+                    rb.velocity = Vector2.right * bulletForce;
                 }
                     
 

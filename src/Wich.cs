@@ -79,13 +79,13 @@ public class Wich : Enemy
     public void CastFireBall()
     {
         // Spawns at grandchild 7 of the first child, so the prefab must have that hierarchy.
-        GameObject aux1 = Instantiate(fireBall, transform.GetChild(0).GetChild(7).position, transform.rotation);
-        aux1.name = "Fire Ball";
+        GameObject fireBallInstance = Instantiate(fireBall, transform.GetChild(0).GetChild(7).position, transform.rotation);
+        fireBallInstance.name = "Fire Ball";
         if(LevelAudioManager.levelAudioManagerClass.shootFireBall!=null)
         {
             LevelAudioManager.levelAudioManagerClass.ReproduceSfx(LevelAudioManager.levelAudioManagerClass.shootFireBall);
         }
-        StartCoroutine(FireBallCoroutine(aux1));
+        StartCoroutine(FireBallCoroutine(fireBallInstance));
     }
 
     IEnumerator FireBallCoroutine(GameObject fireBall)
