@@ -101,8 +101,7 @@ public class LevelManager : MonoBehaviour
         // The start action is queued and taken off at once, so growth and background spawning
         // start on the first frame.
         events = new AQueue<AEvent>();
-        AEvent a = new AEvent(delegate { StartCoroutine(GrowUpCoroutine()); StartCoroutine(EnemiesCoroutine()); });
-        events.Enqueue(a);
+        events.Enqueue(new AEvent(delegate { StartCoroutine(GrowUpCoroutine()); StartCoroutine(EnemiesCoroutine()); }));
         events.Dequeue().Execute();
     }
 
@@ -146,8 +145,7 @@ public class LevelManager : MonoBehaviour
                     {
                         grow = false;
                         Cenemies = false;
-                        AEvent a = new AEvent(delegate { source += 1; grow = true; Cenemies = true; });
-                        events.Enqueue(a);
+                        events.Enqueue(new AEvent(delegate { source += 1; grow = true; Cenemies = true; }));
                         // Wave size is 3 to 6 times the stage number, because the int overload of
                         // Random.Range leaves out its upper bound: stage 2 gives 6 to 12 enemies.
                         StartCoroutine(SourceCoroutine(Random.Range(3, 7) * (int)(source + 1)));
