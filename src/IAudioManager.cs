@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public interface IAudioManager
 {
     /// <summary>
-    /// Declares a copy and paste pair; the shown code has no implementation of it.
+    /// Declares a copy and paste pair; nothing implements it.
     /// </summary>
     void CopyComponent();
     void PasteComponent();
